@@ -11,7 +11,7 @@ public static class Analytics
 	/// <summary>
 	/// keyVals goes to Flurry unchanged.
 	/// </summary>
-	public static void Log(AnalyticEvents eventType, string[] keyVals)
+	public static void Log(AnalyticEvents eventType, params string[] keyVals)
 	{
 		FlurryAnalytics.Instance ().LogEvent (eventType.ToString (), keyVals);
 	}
