@@ -19,6 +19,7 @@ public class UIPopup : MonoBehaviour
 		{
 		
 		case PopupType.RestartSession:
+			ScreensListener.Instance.OnClosePopup();
 			MyProfile.Instance.RestartSession(false);
 			break;
 		case PopupType.AngelClaim:  
