@@ -128,6 +128,8 @@ public class GooglePlayManager : MonoBehaviour
 			return;
 
         ConnectionState = EConnectionState.Connecting;
+        if (OnTryingToConnect != null)
+            OnTryingToConnect();
         GoogleGPGS.Instance().Login();        
     }
 

@@ -54,27 +54,26 @@ public class NotificationsMgr : MonoBehaviour {
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/01_Text"),
 			8 * 60 * 60		// 8 hours
 		);
-		// Every reminder reuses the same id.
 		ScheduleNotification(
-			NotificationId.DeadUserH8,
+			NotificationId.DeadUserH48,
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/02_Title"),
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/02_Text"),
 			48 * 60 * 60		// 48 hours
 		);
 		ScheduleNotification(
-			NotificationId.DeadUserH8,
+			NotificationId.DeadUserD7,
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/03_Title"),
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/03_Text"),
 			7 * 24 * 60 * 60		// 7 days
 		);
 		ScheduleNotification(
-			NotificationId.DeadUserH8,
+			NotificationId.DeadUserD15,
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/04_Title"),
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/04_Text"),
 			15 * 24 * 60 * 60		// 15 days
 		);
 		ScheduleNotification(
-			NotificationId.DeadUserH8,
+			NotificationId.DeadUserD30,
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/05_Title"),
 			I2.Loc.LocalizationManager.GetTermTranslation("Notification/05_Text"),
 			30 * 24 * 60 * 60		// 30 days

@@ -509,6 +509,7 @@ public class ScreensListener : MonoBehaviour
 
     public void OnSellAllSharesAndRestart()
     {
+        OnOpenPopup(PopupType.RestartSession);
     }
 
 }

@@ -12,7 +12,7 @@ public class UILabelCurrency : MonoBehaviour
         label = this.GetComponent<UILabel>();
     }
 
-    private void OnStart()
+    private void Start()
     {
         currentValue = (double)MyProfile.Instance.GetCurrency(Enums.CurrencyType.Cash);
         UpdateLabel(currentValue);
