@@ -60,6 +60,8 @@ namespace UnityEngine
             loading = false;
             loadClock = Clock;
             foreach (var root in Roots) SyncTree(root);
+            // As on a device, a starting app tells its objects after Awake that it is not paused.
+            Pause(false);
         }
 
         public static void MakePrefab(GameObject go)
