@@ -32,6 +32,8 @@ public class UIUpgradeGridFiller : IFillerBase {
 	}
 
 	void OnEnable() {
+		// Rebuilt on each show: a restart resets the bought rows while the list is hidden.
+		FillGridItems();
 		StartCoroutine(DelayedReposition());
 	}
 
