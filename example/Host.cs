@@ -161,7 +161,8 @@ public static class Host
         return sb.ToString();
     }
 
-    static GameObject Find(string name, int index)
+    // The index-th active object of that name in scene order (copies of a prefab answer to its name).
+    public static GameObject Find(string name, int index = 0)
     {
         foreach (GameObject root in Engine.Roots)
             foreach (GameObject go in Walk(root))

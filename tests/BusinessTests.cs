@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Enums;
 using UnityEngine;
 using Xunit;
@@ -6,29 +5,9 @@ using Xunit;
 // Jobs J1 to J6 and J22: businesses, unlocks, managers, upgrades and the main screen, played by clicks.
 public class BusinessTests : GameTest
 {
-    // The index-th active object of that name in scene order, as the example's click finds it.
-    static GameObject Find(string name, int index = 0)
-    {
-        foreach (GameObject root in Engine.Roots)
-            foreach (GameObject go in Walk(root))
-                if ((go.name == name || go.name == name + "(Clone)") && index-- == 0)
-                    return go;
-        return null;
-    }
-
-    static IEnumerable<GameObject> Walk(GameObject go)
-    {
-        if (!go.activeInHierarchy)
-            yield break;
-        yield return go;
-        for (int i = 0; i < go.transform.childCount; i++)
-            foreach (GameObject child in Walk(go.transform.GetChild(i).gameObject))
-                yield return child;
-    }
-
     static string ButtonText(string name, int index)
     {
-        return Find(name, index).GetComponentInChildren<UILabel>().text;
+        return Host.Find(name, index).GetComponentInChildren<UILabel>().text;
     }
 
     [Fact]
@@ -43,13 +22,13 @@ public class BusinessTests : GameTest
         Assert.True(Profile.IsItemEnabled(1));
         Assert.Equal(10, Profile.GetCurrency(CurrencyType.Cash), 6);
         Assert.False(IsActive("Buy1"));
-        Assert.Equal("1", Find("Level", 1).GetComponent<UILabel>().text);
+        Assert.Equal("1", Host.Find("Level", 1).GetComponent<UILabel>().text);
     }
 
     [Fact]
     public void J2_OneCyclePaysIntoCashAndTheLabelCountsUp()
     {
-        UISlider bar = Find("ProfitSlider").GetComponent<UISlider>();
+        UISlider bar = Host.Find("ProfitSlider").GetComponent<UISlider>();
         Run("click Start0", "frames 8");
         Assert.True(Profile.IsWorking(0));
         Assert.InRange(bar.value, 0.4f, 0.6f);
@@ -123,8 +102,8 @@ public class BusinessTests : GameTest
 
         Run("click OpenUnlocks");
         Assert.Equal("1/63", Text("Completion"));
-        Assert.True(Find("AchCell", 0).GetComponent<UIAchievementItem>().tickSprite.gameObject.activeSelf);
-        Assert.False(Find("AchCell", 1).GetComponent<UIAchievementItem>().tickSprite.gameObject.activeSelf);
+        Assert.True(Host.Find("AchCell", 0).GetComponent<UIAchievementItem>().tickSprite.gameObject.activeSelf);
+        Assert.False(Host.Find("AchCell", 1).GetComponent<UIAchievementItem>().tickSprite.gameObject.activeSelf);
         Run("click AchCell 0");
         Assert.Equal("FAKE WATCHES I", Text("Subtitle01"));
         Assert.Equal("Fake Watches Level 25: Fake Watches speed x2", Text("Subtitle02"));
@@ -168,18 +147,18 @@ public class BusinessTests : GameTest
         Run("click OpenUpgrades", "frames 1");
         Assert.Equal("Loot Upgrades", Text("Title"));
         Assert.Equal("0/17", Text("Completion"));
-        Assert.Equal("$10,000", Find("Cost", 1).GetComponent<UILabel>().text);
+        Assert.Equal("$10,000", Host.Find("Cost", 1).GetComponent<UILabel>().text);
 
         Run("click BuyUpgrade 1", "frames 1");
         Assert.Equal(3, Profile.GetProfit(0), 6);
         Assert.Equal("1/17", Text("Completion"));
-        Assert.Equal("Car Theft", Find("Name", 1).GetComponent<UILabel>().text);
-        Assert.Equal("$25,000", Find("Cost", 0).GetComponent<UILabel>().text);
+        Assert.Equal("Car Theft", Host.Find("Name", 1).GetComponent<UILabel>().text);
+        Assert.Equal("$25,000", Host.Find("Cost", 0).GetComponent<UILabel>().text);
 
         Run("click BuyUpgrade 0", "frames 1");
         Assert.Equal(5000, Profile.GetCurrency(CurrencyType.Cash), 6);
         Assert.Equal("2/17", Text("Completion"));
-        Assert.Equal("Card Games", Find("Name", 1).GetComponent<UILabel>().text);
+        Assert.Equal("Card Games", Host.Find("Name", 1).GetComponent<UILabel>().text);
 
         Run("click TabAngel");
         Assert.Equal("Godfather Upgrades", Text("Title"));

@@ -6,16 +6,6 @@ using Xunit;
 // Jobs J17-J21, J23 and J24: back key, orientation, sound and effects, reminders, Google Play, moving parts, number check.
 public class SystemTests : GameTest
 {
-    // The object of that name in the scene, active or not.
-    static GameObject Find(string name)
-    {
-        foreach (GameObject root in Engine.Roots)
-            foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-                if (t.gameObject.name == name)
-                    return t.gameObject;
-        return null;
-    }
-
     // J17
     [Fact]
     public void BackKeyDismissesHintClosesTopScreenAndQuitsWhenNothingIsOpen()
@@ -50,12 +40,12 @@ public class SystemTests : GameTest
     {
         Earn(10);
         Run("click Start0", "frames 20", "click LevelUp0", "click Start0", "frames 20");
-        Transform header = Find("Header").transform;
+        Transform header = Host.Find("Header").transform;
 
         Run("screen 720 1280", "frames 1");
         Assert.True(IsActive("BgPortrait") && !IsActive("BgLandscape"));
         Assert.Equal(0.8f, header.localScale.x);
-        Assert.Equal(-60, Find("Cash").GetComponent<UILabel>().topAnchor.absolute);
+        Assert.Equal(-60, Host.Find("Cash").GetComponent<UILabel>().topAnchor.absolute);
         Assert.True(IsActive("PortraitMenu") && !IsActive("MenuButtons"));
         Run("click PortraitMenu", "click MenuUpgrades");
         Assert.True(IsActive("Upgrades") && !IsActive("MenuPortrait"));
@@ -65,7 +55,7 @@ public class SystemTests : GameTest
         Run("screen 1280 720", "frames 1");
         Assert.True(IsActive("BgLandscape") && !IsActive("BgPortrait"));
         Assert.Equal(1f, header.localScale.x);
-        Assert.Equal(-10, Find("Cash").GetComponent<UILabel>().topAnchor.absolute);
+        Assert.Equal(-10, Host.Find("Cash").GetComponent<UILabel>().topAnchor.absolute);
         Assert.True(IsActive("MenuButtons") && !IsActive("PortraitMenu") && !IsActive("MenuPortrait"));
     }
 
@@ -82,21 +72,21 @@ public class SystemTests : GameTest
         Assert.Equal(1, AudioListener.volume);
         Assert.True(IsActive("SoundOn") && !IsActive("SoundOff"));
 
-        AudioSource audio = Find("SfxMgr").GetComponent<AudioSource>();
+        AudioSource audio = Host.Find("SfxMgr").GetComponent<AudioSource>();
         Run("click Start0");
         Assert.Equal(1, audio.playCount);
         Assert.Equal("Sparks", audio.lastClip.name);
-        Assert.Equal(1, Find("FxMgr").transform.childCount);
-        Transform coins = Find("PhysicsParticles").transform;
+        Assert.Equal(1, Host.Find("FxMgr").transform.childCount);
+        Transform coins = Host.Find("PhysicsParticles").transform;
         Assert.Equal(1, coins.childCount);
         Assert.InRange(coins.GetChild(0).GetComponent<Rigidbody>().force.y, 200, 400);
 
         Earn(10);
         Run("frames 1", "click LevelUp0");
         Assert.Equal(3, audio.playCount);
-        Assert.NotNull(Find("FxBills(Clone)"));
+        Assert.NotNull(Host.Find("FxBills(Clone)"));
         Run("wait 1.1");
-        Assert.Equal(0, Find("FxMgr").transform.childCount);
+        Assert.Equal(0, Host.Find("FxMgr").transform.childCount);
     }
 
     // J20, with issue 4 item 4: each reminder under its own id.
@@ -146,37 +136,37 @@ public class SystemTests : GameTest
         Earn(1e6);
         Run("click OpenManagers", "click Hire 0", "click CloseManagers");
         Profile.SetBuyMultiplierInt(BuyMultiplier.Max);
-        Find("LevelUp0").SendMessage("OnClick");
-        Animator icon = Find("Start0").GetComponentInChildren<Animator>();
+        Host.Find("LevelUp0").SendMessage("OnClick");
+        Animator icon = Host.Find("Start0").GetComponentInChildren<Animator>();
         Assert.True(icon.GetBool("BoolScale"));
         Run("frames 1");
         Assert.False(icon.GetBool("BoolScale"));
 
-        UITexture tiles = Find("Tiles").GetComponent<UITexture>();
+        UITexture tiles = Host.Find("Tiles").GetComponent<UITexture>();
         float uv = tiles.uvRect.x;
         Run("wait 61", "frames 40");
         Assert.True(tiles.uvRect.x < uv, "the fast bar scrolls");
-        Assert.Contains(Find("Neon").GetComponentsInChildren<UISprite>(), s => s.color.a >= 0.8f && s.color.a < 1);
-        GameObject boss = Find("Boss");
+        Assert.Contains(Host.Find("Neon").GetComponentsInChildren<UISprite>(), s => s.color.a >= 0.8f && s.color.a < 1);
+        GameObject boss = Host.Find("Boss");
         Assert.NotEqual("blank00", boss.GetComponent<UISprite>().spriteName);
         Assert.InRange(boss.GetComponent<Animator>().speed, 0.8f, 1.2f);
         Assert.NotEqual(1f, boss.GetComponent<Animator>().speed);
-        GameObject smoke = Find("Smoke");
+        GameObject smoke = Host.Find("Smoke");
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[1000];
         Assert.Equal(1000, smoke.GetComponent<ParticleSystem>().GetParticles(particles));
         Assert.All(particles, p => Assert.Equal(0, p.velocity.z));
         Assert.Equal(3100, smoke.GetComponent<Renderer>().sharedMaterial.renderQueue);
 
         Run("click OpenStore", "click StoreMoreGold");
-        Transform chip = Find("Chip0").transform;
+        Transform chip = Host.Find("Chip0").transform;
         chip.localPosition = new Vector3(0, -500, 0);
         Run("click CloseGold", "click StoreMoreGold");
         Assert.Equal(300, chip.localPosition.y);
         Assert.False(chip.GetComponent<Rigidbody2D>().isKinematic);
 
         Run("click CloseGold", "click CloseStore", "click OpenUnlocks", "click Tutorial", "frames 5");
-        IItemBase[] cells = Find("UnlocksGrid").GetComponent<UIAchievementGridFiller>().items;
-        Find("UnlocksView").transform.localPosition = new Vector3(0, 1200, 0);
+        IItemBase[] cells = Host.Find("UnlocksGrid").GetComponent<UIAchievementGridFiller>().items;
+        Host.Find("UnlocksView").transform.localPosition = new Vector3(0, 1200, 0);
         Run("frames 1");
         Assert.False(cells[0].gameObject.activeSelf);
         Assert.True(cells[62].gameObject.activeSelf);
