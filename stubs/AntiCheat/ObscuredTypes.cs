@@ -14,7 +14,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int v) { return new ObscuredInt(v); }
         public static implicit operator int(ObscuredInt o) { return o.value; }
         public static ObscuredInt operator ++(ObscuredInt o) { return new ObscuredInt(o.value + 1); }
-        public static ObscuredInt operator --(ObscuredInt o) { return new ObscuredInt(o.value - 1); }
         public bool Equals(ObscuredInt other) { return value == other.value; }
         public override bool Equals(object obj) { return obj is ObscuredInt o ? Equals(o) : obj is int i && i == value; }
         public override int GetHashCode() { return value.GetHashCode(); }
@@ -32,7 +31,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public bool Equals(ObscuredDouble other) { return value.Equals(other.value); }
         public override bool Equals(object obj) { return obj is ObscuredDouble o ? Equals(o) : obj is double d && d.Equals(value); }
         public override int GetHashCode() { return value.GetHashCode(); }
-        public override string ToString() { return value.ToString(); }
     }
 
     [Serializable]
@@ -46,7 +44,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public bool Equals(ObscuredString other) { return value == other.value; }
         public override bool Equals(object obj) { return obj is ObscuredString o ? Equals(o) : obj is string s && s == value; }
         public override int GetHashCode() { return value == null ? 0 : value.GetHashCode(); }
-        public override string ToString() { return value; }
     }
 
     public static class ObscuredPrefs

@@ -21,7 +21,7 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-    public enum Effect { None, Shadow, Outline }
+    public enum Effect { None, Outline = 2 }
 
     public string text = "";
     public Effect effectStyle;

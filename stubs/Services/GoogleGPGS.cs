@@ -2,11 +2,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GoogleAchievementState { Hidden, Revealed, Unlocked }
+public enum GoogleAchievementState { Revealed = 1, Unlocked }
 
-public enum GoogleLeaderboardTimeSpan { Daily, Weekly, AllTime }
+public enum GoogleLeaderboardTimeSpan { AllTime = 2 }
 
-public enum GoogleLeaderboardCollection { Public, Social }
+public enum GoogleLeaderboardCollection { Public }
 
 public class GoogleAchievementInfo
 {
@@ -30,7 +30,6 @@ public class GoogleGPGS
 
     // Steps per incremented achievement, unlock calls per unlocked one, last score per leaderboard.
     public IReadOnlyDictionary<string, int> Increments { get { return increments; } }
-    public IReadOnlyDictionary<string, int> Unlocks { get { return unlocks; } }
     public IReadOnlyDictionary<string, long> Scores { get { return scores; } }
 
     public void Login()

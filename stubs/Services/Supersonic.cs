@@ -93,14 +93,6 @@ public static class SupersonicEvents
 
 public class SupersonicError
 {
-    public int code;
-    public string description;
-
-    public SupersonicError(int code, string description)
-    {
-        this.code = code;
-        this.description = description;
-    }
 }
 
 public class SupersonicPlacement

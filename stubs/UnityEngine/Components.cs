@@ -13,14 +13,10 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float pitch = 1, volume = 1;
-        public bool mute, loop;
+        public float pitch = 1;
         public AudioClip lastClip;
         public int playCount;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { lastClip = clip; playCount++; }
-        public void Play() => PlayOneShot(clip);
-        public void Stop() { }
     }
 
     public class Animator : Behaviour
@@ -35,7 +31,6 @@ namespace UnityEngine
         }
         public void SetBool(int id, bool value) => bools[id] = value;
         public bool GetBool(int id) => bools.TryGetValue(id, out var v) && v;
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public bool GetBool(string name) => GetBool(StringToHash(name));
     }
 
@@ -43,13 +38,12 @@ namespace UnityEngine
     {
         public struct Particle
         {
-            public Vector3 position, velocity;
+            public Vector3 velocity;
             public float remainingLifetime;
         }
 
         public int maxParticles = 1000;
         readonly List<Particle> particles = new List<Particle>();
-        public int particleCount => particles.Count;
 
         public void Emit(int count)
         {
@@ -87,7 +81,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         Material instance;
         public Material material
@@ -103,8 +96,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 force, velocity;
-        public bool isKinematic;
+        public Vector3 force;
         public void AddForce(Vector3 f) => force += f;
     }
 
@@ -127,7 +119,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = Vector3.one;
     }
 
     public class Camera : Behaviour { }
@@ -137,11 +128,9 @@ namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour
     {
-        public string text = "";
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager { }
 }

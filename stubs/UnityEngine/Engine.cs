@@ -15,7 +15,6 @@ namespace UnityEngine
         public float waitTime;
         public WaitForSecondsRealtime(float time) { waitTime = time; }
     }
-    public class WaitForSeconds : WaitForSecondsRealtime { public WaitForSeconds(float seconds) : base(seconds) { } }
     public sealed class Coroutine : YieldInstruction
     {
         internal IEnumerator routine;

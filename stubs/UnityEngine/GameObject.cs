@@ -12,9 +12,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, isPrefab, dontDestroy, dying;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             _name = name;
@@ -96,20 +94,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             Engine.SendMessage(this, methodName, null, options, false);
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            Engine.SendMessage(this, methodName, value, options, false);
         public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             Engine.SendMessage(this, methodName, null, options, true);
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            Engine.SendMessage(this, methodName, value, options, true);
-
-        public static GameObject Find(string name)
-        {
-            foreach (var root in Engine.Roots)
-                foreach (var t in root.GetComponentsInChildren<Transform>())
-                    if (t.gameObject._name == name) return t.gameObject;
-            return null;
-        }
     }
 
     public class Component : Object
@@ -118,20 +104,15 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
         public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, options);
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, value, options);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentRaw;
         internal readonly List<Transform> children = new List<Transform>();
@@ -161,11 +142,8 @@ namespace UnityEngine
             set => localPosition = parentRaw is null ? value : value - parentRaw.position;
         }
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Transform root => parentRaw is null ? this : parentRaw.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform Find(string n) => children.Find(c => c.gameObject._name == n);
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public class Behaviour : Component
@@ -177,7 +155,6 @@ namespace UnityEngine
             get => m_Enabled;
             set { if (m_Enabled == value) return; m_Enabled = value; Engine.SyncComponent(this); }
         }
-        public bool isActiveAndEnabled => onState;
     }
 
     public class MonoBehaviour : Behaviour
@@ -185,8 +162,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName, object value = null) =>
             Engine.StartCoroutine(this, Engine.Call(this, methodName, value, out _) as IEnumerator);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
         public static void print(object message) => Debug.Log(message);
     }
 }

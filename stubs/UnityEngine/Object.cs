@@ -24,7 +24,6 @@ namespace UnityEngine
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
 
         internal Object MemberwiseCopy()
         {

@@ -15,16 +15,12 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time => (float)(Engine.Clock - Engine.loadClock);
         public static float realtimeSinceStartup => time;
-        public static int frameCount => (int)Engine.frame;
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2,
+        None = 0, Escape = 27,
+        UpArrow = 273, RightArrow = 275, LeftArrow,
     }
 
     public static class Input
@@ -33,7 +29,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
         public static bool GetButtonDown(string buttonName) => Engine.buttons.Contains(buttonName);
-        public static bool GetMouseButtonDown(int button) => Engine.keys.Contains(KeyCode.Mouse0 + button);
     }
 
     public static class Screen
@@ -148,13 +143,6 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        public static T FromJson<T>(string json) where T : new()
-        {
-            object o = new T();
-            FromJsonOverwrite(json, o);
-            return (T)o;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             using var doc = JsonDocument.Parse(json);
@@ -247,6 +235,5 @@ namespace UnityEngine
     {
         public readonly Type[] types;
         public RequireComponent(Type type) { types = new[] { type }; }
-        public RequireComponent(Type type, Type type2) { types = new[] { type, type2 }; }
     }
 }
