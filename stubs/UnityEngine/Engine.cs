@@ -85,9 +85,11 @@ namespace UnityEngine
                     b.started = true;
                     if (Call(b, "Start", null, out _) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e);
                 }
-            foreach (var b in Behaviours()) if (b.onState && b.started && !b.destroyed) Call(b, "Update", null, out _);
+            // Only started behaviours update, so one list serves Update and LateUpdate.
+            var started = Behaviours().FindAll(b => b.started);
+            foreach (var b in started) if (b.onState && !b.destroyed) Call(b, "Update", null, out _);
             RunCoroutines();
-            foreach (var b in Behaviours()) if (b.onState && b.started && !b.destroyed) Call(b, "LateUpdate", null, out _);
+            foreach (var b in started) if (b.onState && !b.destroyed) Call(b, "LateUpdate", null, out _);
             inEndOfFrame = true;
             RunCoroutines();
             inEndOfFrame = false;
