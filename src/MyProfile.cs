@@ -605,10 +605,7 @@ public class MyProfile : MonoBehaviour {
 
     static UnlockInfo[] GetUnlocks(AchievementType type) {
         AchievementsMgr mgr = AchievementsMgr.Instance;
-        UnlockList list = null;
-        if (mgr != null)
-            list = type == AchievementType.Everything ? mgr.everythingUnlock : mgr.itemUnlocks[(int)type];
-        return list != null && list.unlocks != null ? list.unlocks : new UnlockInfo[0];
+        return (type == AchievementType.Everything ? mgr.everythingUnlock : mgr.itemUnlocks[(int)type]).unlocks;
     }
 
     // Raises a business's level and rewards every unlock level crossed, its own and Everything's.
@@ -726,7 +723,7 @@ public class MyProfile : MonoBehaviour {
     }
 
     public bool HasRemoveAds() {
-        return Billing.Instance != null && SmartIAP.Instance().IsOwned(Billing.Instance.RemoveAdsSku);
+        return SmartIAP.Instance().IsOwned(Billing.Instance.RemoveAdsSku);
     }
 
     #endregion
