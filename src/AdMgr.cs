@@ -372,6 +372,10 @@ public class AdMgr : MonoBehaviour
         // the interstitial; with no interstitial loaded the video path is always tried.
         if ((!NoVideosCached() && consecutiveVideoCount < Instance.MaxConsecutiveVideos) || !HasInterstitial)
         {
+            if (NoVideosCached())
+            {
+                rewardedWatchType = RewardedAdType.None;
+            }
             OnShowRewardedVideo();
         }
         else

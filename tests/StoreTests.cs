@@ -199,6 +199,16 @@ public class StoreTests : GameTest
         Run("wait 28800");
         Assert.Equal("Tap Here", Text("AdTimer"));
         Assert.Equal(1, Profile.GetProfit(0), 6);
+
+        // Rewarded requests that show nothing leave no reward for the plain interstitial that closes next.
+        Run("frames 3");
+        Supersonic.Agent.start();   // the network has no video left
+        AdMgr.OnShowInterstitial();
+        AdMgr.OnShowRewardedAdUnit(RewardedAdType.Boostx2);   // the cached video fails to show
+        AdMgr.OnShowRewardedAdUnit(RewardedAdType.Boostx2);   // no video, no interstitial
+        Run("frames 2");
+        Assert.Contains("Chartboost: interstitial shown", Debug.Lines);
+        Assert.Equal("Tap Here", Text("AdTimer"));
     }
 
     // J10: before the ad service has answered its init, the no-ads popup.
