@@ -97,6 +97,7 @@ public class GooglePlayManager : MonoBehaviour
         {
             _instance = this;
             DontDestroyOnLoad(this.gameObject);
+            ConnectionState = EConnectionState.Disconnected;
 
 			// With force false this connects only if the player has never been asked or has
 			// agreed, so a stored refusal stops the automatic sign-in.
@@ -106,8 +107,6 @@ public class GooglePlayManager : MonoBehaviour
 
             // The profile shows "Unset" until an achievement list has loaded.
             achievementMsg = "Unset";
-
-            ConnectionState = EConnectionState.Disconnected;
         }
         else
         {

@@ -80,6 +80,19 @@ public class SessionTests : GameTest
         Assert.True(IsActive("WelcomeBack"));
     }
 
+    // J13: the sign-in started at launch reads Connecting until it answers, so a second TryLogin starts none.
+    [Fact]
+    public void LaunchSignInReadsConnectingUntilItAnswers()
+    {
+        Engine.Reset();
+        Scene.Load();
+        Assert.Equal(GooglePlayManager.EConnectionState.Connecting, GooglePlayManager.Instance.ConnectionState);
+        GooglePlayManager.Instance.TryLogin(true);
+        Run("frames 1");
+        Assert.Single(Debug.Lines.FindAll(line => line == "GPGS: signing in"));
+        Assert.Equal(GooglePlayManager.EConnectionState.Connected, GooglePlayManager.Instance.ConnectionState);
+    }
+
     // J14
     [Fact]
     public void SharingAddsTheNamedGodfathersThenWaitsSixHours()
