@@ -12,8 +12,8 @@ public class OrientationGrid : MonoBehaviour
     void Awake()
     {
         grid = GetComponent<UIGrid>();
-        // Children are cached once here, so ones added or removed later are not laid out by the
-        // landscape branch.
+        // Children are cached once here; the landscape branch lays out the live children instead,
+        // so ones added or removed later are laid out too.
         gridChildren = new Transform[grid.transform.childCount];
         for (int i = 0; i < grid.transform.childCount; i++)
         {
@@ -50,7 +50,7 @@ public class OrientationGrid : MonoBehaviour
                     int col = i / 5;
                     int row = i % 5;
 
-                    gridChildren[i].localPosition = new Vector3(origCellWidth * col, - origCellHeight * row,0);
+                    grid.transform.GetChild(i).localPosition = new Vector3(origCellWidth * col, - origCellHeight * row,0);
                 }
                 grid.Reposition();
 

@@ -23,10 +23,15 @@ public class OrientationScreen : MonoBehaviour
         ShowCurrentOrientation();
     }
 
+    private void OnEnable()
+    {
+        if (OrientationMgr.Instance) ShowCurrentOrientation();
+    }
+
     public void OnOrientationChange()
     {
-        // Skips the swap while this object is inactive; Start shows the right variant once it
-        // runs.
+        // Skips the swap while this object is inactive; OnEnable shows the right variant once it
+        // is enabled again.
         if (!gameObject.activeSelf) return;
         ShowCurrentOrientation();
     }

@@ -52,11 +52,18 @@ public class SystemTests : GameTest
         Run("key escape");
         Assert.True(IsActive("MenuPortrait"));
 
+        Transform extra = new GameObject("ExtraRow").transform;
+        extra.parent = Host.Find("Items").transform;
         Run("screen 1280 720", "frames 1");
         Assert.True(IsActive("BgLandscape") && !IsActive("BgPortrait"));
         Assert.Equal(1f, header.localScale.x);
         Assert.Equal(-10, Host.Find("Cash").GetComponent<UILabel>().topAnchor.absolute);
         Assert.True(IsActive("MenuButtons") && !IsActive("PortraitMenu") && !IsActive("MenuPortrait"));
+        Assert.Equal(new Vector3(840, 0, 0), extra.localPosition);   // a row added after Awake is laid out too
+
+        // A screen turned while hidden shows the variant of the new orientation when it comes back.
+        Run("click OpenStore", "screen 720 1280", "frames 1", "click CloseStore");
+        Assert.True(IsActive("BgPortrait") && !IsActive("BgLandscape"));
     }
 
     // J19
