@@ -23,9 +23,9 @@ public class SfxMgr : MonoBehaviour {
 
 	public void PlaySfx(SfxType type) {
 
-		audioSource.PlayOneShot(clip[(int)type]);
-
 		// Randomly pitches each sound.
 		audioSource.pitch = Random.Range(pitch[(int)type].x, pitch[(int)type].y);
+
+		audioSource.PlayOneShot(clip[(int)type]);
 	}
 }
