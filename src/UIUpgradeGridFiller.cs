@@ -86,7 +86,7 @@ public class UIUpgradeGridFiller : IFillerBase {
 	}
 
 	public int GetTotalCount() {
-		return items.Length;
+		return upgradeListType != Enums.UpgradeListType.Gold ? items.Length - 1 : items.Length;
 	}
 
 	public void FillGridItems() {
@@ -110,7 +110,8 @@ public class UIUpgradeGridFiller : IFillerBase {
 			break;
 		}
 
-		items = new UIUpgradeItem[maxCount];
+		// The quick-buy row takes a slot of its own in the cash and angel lists.
+		items = new UIUpgradeItem[upgradeListType != Enums.UpgradeListType.Gold ? maxCount + 1 : maxCount];
 
 		unlockedCount = 0;
 
