@@ -362,7 +362,8 @@ public class AdMgr : MonoBehaviour
     private static RewardedAdType rewardedWatchType = RewardedAdType.None;
 
     /// <summary>
-    /// The type is stored until ProcessReward runs from a finish, close or rewarded event.
+    /// The type is stored until ProcessReward runs from a finish, close or rewarded event; a request
+    /// with no video cached that takes the video path keeps none.
     /// </summary>
     public static void OnShowRewardedAdUnit(RewardedAdType type)
     {
