@@ -4,7 +4,6 @@ public class OrientationGrid : MonoBehaviour
 {
 
     UIGrid grid;
-    Transform[] gridChildren;
     float origCellWidth;
     float origCellHeight;
     UIGrid.Arrangement origArrangement;
@@ -12,14 +11,6 @@ public class OrientationGrid : MonoBehaviour
     void Awake()
     {
         grid = GetComponent<UIGrid>();
-        // Children are cached once here; the landscape branch lays out the live children instead,
-        // so ones added or removed later are laid out too.
-        gridChildren = new Transform[grid.transform.childCount];
-        for (int i = 0; i < grid.transform.childCount; i++)
-        {
-            gridChildren[i] = grid.transform.GetChild(i);
-        }
-
         origCellWidth = grid.cellWidth;
         origCellHeight = grid.cellHeight;
         origArrangement = grid.arrangement;

@@ -27,12 +27,11 @@ public class UIUpgradeGridFiller : IFillerBase {
 		if ( !grid ) {
 			print("could not find grid for " + name);
 		}
-
-		FillGridItems();
 	}
 
 	void OnEnable() {
-		// Rebuilt on each show: a restart resets the bought rows while the list is hidden.
+		// Built on each show, right after Awake the first time: a restart resets the bought rows
+		// while the list is hidden.
 		FillGridItems();
 		StartCoroutine(DelayedReposition());
 	}
