@@ -160,6 +160,14 @@ public class BusinessTests : GameTest
         Assert.Equal("2/17", Text("Completion"));
         Assert.Equal("Card Games", Host.Find("Name", 1).GetComponent<UILabel>().text);
 
+        // A rebuild that reaches the end of the list stops at the last upgrade.
+        Earn(8.667e9);
+        Run("frames 1", "click BuyUpgrade 0", "frames 1");
+        Assert.Equal("14/17", Text("Completion"));
+        Assert.Equal("Quick Buy", Host.Find("Name", 0).GetComponent<UILabel>().text);
+        Assert.NotNull(Host.Find("Name", 3));
+        Assert.Null(Host.Find("Name", 4));
+
         Run("click TabAngel");
         Assert.Equal("Godfather Upgrades", Text("Title"));
         Assert.True(IsActive("AngelGrid") && !IsActive("CashGrid"));
