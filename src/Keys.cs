@@ -64,7 +64,7 @@ public static class Keys {
     /// <summary>
     /// Pads to four digits, so ItemLvl(12) ends with "0012".
     /// </summary>
-    public static string ItemLvl(int level) { return ProfileVersion + ItemLvlPrefix + level.ToString("0000"); }
+    public static string ItemLvl(int itemId) { return ProfileVersion + ItemLvlPrefix + itemId.ToString("0000"); }
 
     private static string StartTimePrefix = ProfileVersion + "StartTime_";
     public static string StartTime(int itemId) { return ProfileVersion + StartTimePrefix + itemId.ToString("00"); }

@@ -30,18 +30,17 @@ public class UIMainPortraitMenuButton : MonoBehaviour
 				UITutorialMgr.Instance.HideAll();
 				UITutorialMgr.Instance.ShowTutorial(TutorialType.Tutorial05_HireManagers);
 			}
-		bool lockMenu = true;
-		// Despite its name, lockMenu true leaves the button usable; it becomes false, disabling
-		// the button, while any listed tutorial is showing.
+		bool menuEnabled = true;
+		// The button is disabled while any listed tutorial is showing.
 		if(UITutorialMgr.Instance.IsShowingTutorial(TutorialType.Tutorial01_Click) || 
 		   UITutorialMgr.Instance.IsShowingTutorial(TutorialType.Tutorial02_LevelUp) || 
 		   UITutorialMgr.Instance.IsShowingTutorial(TutorialType.Tutorial03_KeepGoing) || 
 		   UITutorialMgr.Instance.IsShowingTutorial(TutorialType.Tutorial04_Diversify) ||
 		   UITutorialMgr.Instance.IsShowingTutorial(TutorialType.Tutorial06_GoLegit) || 
 		   UITutorialMgr.Instance.IsShowingTutorial(TutorialType.Tutorial07_WatchAds))
-			lockMenu = false;
+			menuEnabled = false;
 
-		if(lockMenu)
+		if(menuEnabled)
 		{
 			portraitMenuButton.isEnabled = true;
 			portraitMenuLabel.effectStyle = UILabel.Effect.Outline;
