@@ -106,7 +106,7 @@ public class Billing : MonoBehaviour {
 		int skuId = GetSkuId(sku);
 		if(skuId < 0 || amounts == null || skuId >= amounts.Length)
 			return;
-		MyProfile.Instance.CreditGold((ObscuredInt)GetAmount(skuId));
+		MyProfile.Instance.CreditGold(GetAmount(skuId));
 		ScreensListener.Instance.CloseTopScreen();
 		// Only the first special-offer purchase unlocks x3; once the multiplier is not 1, buying
 		// again just credits gold.

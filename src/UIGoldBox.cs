@@ -26,6 +26,6 @@ public class UIGoldBox : MonoBehaviour {
         Billing.Instance.BuyItem((int)this.type);
 
         // The analytics event carries the sku for this box's type.
-        Analytics.Log(AnalyticEvents.OnBuyGold, new string[1] { "sku:" + Billing.Instance.skus[(int)this.type] });
+        Analytics.Log(AnalyticEvents.OnBuyGold, "sku:" + Billing.Instance.skus[(int)this.type]);
     }
 }

@@ -14,7 +14,7 @@ public class UILabelCurrency : MonoBehaviour
 
     private void Start()
     {
-        currentValue = (double)MyProfile.Instance.GetCurrency(Enums.CurrencyType.Cash);
+        currentValue = MyProfile.Instance.GetCurrency(Enums.CurrencyType.Cash);
         UpdateLabel(currentValue);
     }
 
@@ -26,7 +26,7 @@ public class UILabelCurrency : MonoBehaviour
   
     private void Refresh()
     {
-        double newValue = (double)MyProfile.Instance.GetCurrency(Enums.CurrencyType.Cash);
+        double newValue = MyProfile.Instance.GetCurrency(Enums.CurrencyType.Cash);
         if (currentValue != newValue)
         {
             double diff = newValue - currentValue;

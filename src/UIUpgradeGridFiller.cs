@@ -127,7 +127,7 @@ public class UIUpgradeGridFiller : IFillerBase {
 			i = -1;
 		}
 
-		for ( i = i; i < maxCount; i++ ) {
+		for ( ; i < maxCount; i++ ) {
 
 			// check if unlocked
 			if ( i >= 0 && MyProfile.Instance.IsUpgradeEnabled(i, upgradeListType) ) {
