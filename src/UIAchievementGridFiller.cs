@@ -102,10 +102,9 @@ public class UIAchievementGridFiller : IFillerBase
             var level = AchievementsMgr.Instance.everythingUnlock.unlocks[k].level;
             var item = go.GetComponent<UIAchievementItem>();
             item.targetLevelLabel.text = level.ToString();
-            // Index 10 selects the sprite used for everything-unlocks; itemAtlas and itemSprite
-            // must have at least 11 entries.
-            item.itemSprite.atlas = SpriteMgr.Instance.itemAtlas[10];
-            item.itemSprite.spriteName = SpriteMgr.Instance.itemSprite[10];
+            // itemAtlas and itemSprite need an entry after the businesses' for everything-unlocks.
+            item.itemSprite.atlas = SpriteMgr.Instance.itemAtlas[(int)Enums.AchievementType.Everything];
+            item.itemSprite.spriteName = SpriteMgr.Instance.itemSprite[(int)Enums.AchievementType.Everything];
             item.itemSprite.MakePixelPerfect();
             item.itemSprite.transform.localScale = Vector3.one * Const.AchAllSpriteScale;
             item.type = Enums.AchievementType.Everything;

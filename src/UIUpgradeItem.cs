@@ -121,11 +121,11 @@ public class UIUpgradeItem : IItemBase {
 
 			// Gold rows 1 and 2 are treated as the x3 and x12 multipliers, disabled while that
 			// exact multiplier is active.
-			if ( itemId == 1 && MyProfile.Instance.GoldProfitMultiplier == 3 ) {
+			if ( itemId == 1 && MyProfile.Instance.GoldProfitMultiplier == (int)Const.GoldMultiRatiox3 ) {
 				enabledG = false;
 				buyLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Equipped");
 			}
-			else if ( itemId == 2 && MyProfile.Instance.GoldProfitMultiplier == 12 ) {				
+			else if ( itemId == 2 && MyProfile.Instance.GoldProfitMultiplier == (int)Const.GoldMultiRatiox12 ) {				
 				enabledG = false;
 				buyLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Equipped");
 			}
