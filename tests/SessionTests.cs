@@ -11,7 +11,7 @@ public class SessionTests : GameTest
 
     static string Hint() { return IsActive("Tutorial") ? Text("Tutorial") : null; }
 
-    // J12, with the cash label starting at the saved cash (issue 4, item 3).
+    // J12, with the cash label starting at the saved cash.
     [Fact]
     public void ProfileSurvivesARelaunchAndTimeAwayIsCreditedOnWelcome()
     {
@@ -46,7 +46,7 @@ public class SessionTests : GameTest
         Assert.Equal(0, AudioListener.volume);
     }
 
-    // J13, with TryLogin raising OnTryingToConnect and the connection screen logging in (issue 4, items 5 and 2).
+    // J13, with TryLogin raising OnTryingToConnect and the connection screen logging in.
     [Fact]
     public void ProfileShowsStatisticsAndGooglePlayItemsConnectThenShowCountAndRank()
     {

@@ -25,7 +25,7 @@ public class StoreTests : GameTest
         Run("click AdButton", "click AdYes", "frames 3", "click AdThanksOk");
     }
 
-    // J7, with issue 4 item 1: the investors' restart button opens the restart popup.
+    // J7: the investors' restart button opens the restart popup.
     [Fact]
     public void RestartCollectsTheGodfathersOfLifetimeCash()
     {

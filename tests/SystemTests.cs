@@ -96,7 +96,7 @@ public class SystemTests : GameTest
         Assert.Equal(0, Host.Find("FxMgr").transform.childCount);
     }
 
-    // J20, with issue 4 item 4: each reminder under its own id.
+    // J20: each reminder under its own id.
     [Fact]
     public void BackgroundOrCloseSchedulesFiveRemindersAndComingBackCancelsThem()
     {
